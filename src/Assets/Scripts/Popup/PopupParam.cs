@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public abstract class PopupParam
+{
+    public abstract void setValue();
+    public abstract PopupParam getValue();
+}

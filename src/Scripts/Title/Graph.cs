@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class Graph : MonoBehaviour {
+	
+	
+	// Use this for initialization
+	void Start () {
+		
+		
+		
+	}
+	
+}
