@@ -57,6 +57,11 @@ public class Icon : MonoBehaviour {
     scr_max_width = (Screen.width / 4) * 4;
 	}
 
+	// メニューを開いたとき (MenuBtn が表示したとき) に始める
+	void OnEnable() {
+		Init();
+	}
+
 	private void Init() {
 		// 変数初期化
 		start = true;

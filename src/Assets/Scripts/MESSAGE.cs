@@ -123,7 +123,7 @@ public class MessageText : MonoBehaviour
 		{
 			Texture2D tex = new Texture2D( 100, 100 );
 			
-			tex.LoadImage( loadData( "C:/Users/Public/Documents/Unity Projects/FlyFlapper/Assets/Textures/hukidashi.png" ) );
+			tex.LoadImage( loadData( Application.dataPath + "/Textures/hukidashi.png" ) );
 			Graphics.DrawTexture(new Rect(Screen.width/2, Screen.height/2, 120, 25), tex );
 		}
 

@@ -139,11 +139,11 @@ public class MessageList : Scene
 	{	
 		if( _tab == 0 )
 		{
-			StartCoroutine( connectJson("http://ranking.example/poke2/php/getrankingj.php?&uid=" + encode64( SaveData.UID ) + "&rank_type=1") );
+			StartCoroutine( connectJson(SaveData.HOST + "getrankingj.php?&uid=" + encode64( SaveData.UID ) + "&rank_type=1") );
 		}
 		else
 		{
-			StartCoroutine( connectJson("http://ranking.example/poke2/php/getrankingj.php?&uid=" + encode64( SaveData.UID ) + "&rank_type=0") );
+			StartCoroutine( connectJson(SaveData.HOST + "getrankingj.php?&uid=" + encode64( SaveData.UID ) + "&rank_type=0") );
 		}
 	}
 	

@@ -72,6 +72,10 @@ public class Title : Scene {
         
 		GUILayout.BeginArea(new Rect(Screen.width/2 - w / 2,Screen.height/2+ 50*BaseScaleX , w , 150*BaseScaleX));
 		DialogName = GUILayout.TextField (DialogName);
+		if (GUILayout.Button ("OK")) {
+			SaveData.Name = getStringName ();
+			LoadTransition.Load ("login", 0.5f, null, Color.white);
+		}
 		GUILayout.EndArea();
 
 		// ポップアップ

@@ -41,7 +41,7 @@ public class Scene:BaseBehaviour
 
 	public virtual void selectDialog(string _id,int _select,int _value=0)
 	{
-
+		Select = _select;
 	}
 	public virtual void selectItemPopup()
 	{

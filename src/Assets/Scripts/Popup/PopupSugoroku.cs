@@ -356,7 +356,7 @@ public class PopupSugoroku : PopupBase
 
                     if (m_item_type == "dress")
                     {
-                        Common.ReceivePresent(m_item_type, 1, m_item_id);
+                        Common.ReceivePresent(m_item_type, m_item_id, 1);
                     }
                 }
 

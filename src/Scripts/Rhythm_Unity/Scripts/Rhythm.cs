@@ -723,6 +723,7 @@ m_game_sec = 99999999;
 
 				btn.Update();
 				btn.Draw();
+				index++;
 			}
 			else
 			{
