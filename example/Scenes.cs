@@ -222,6 +222,7 @@ public static class Scenes
 		list.m_ListType = ListType;
 		Popups(list);
 		Art.Fill(list);
+		list.custom_off.box.normal.background = Art.Tex("locked", 640, 150);
 		cam.AddComponent<ListCamera>();
 		Obj("bg", typeof(Renderer));
 		Sound("voice1");

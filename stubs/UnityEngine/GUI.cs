@@ -169,10 +169,17 @@ namespace UnityEngine
 		/// viewRect の角の点を position の角に、スクロール位置だけずらして見せる
 		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)
 		{
+			scrollPosition = Clamp(scrollPosition, new Vector2(viewRect.width - position.width, viewRect.height - position.height));
 			PushClip(position, new Vector2(position.x - viewRect.x - scrollPosition.x, position.y - viewRect.y - scrollPosition.y));
 			return scrollPosition;
 		}
 		public static void EndScrollView() { PopClip(); }
+
+		/// スクロール位置は中身の外に出ない
+		internal static Vector2 Clamp(Vector2 scroll, Vector2 max)
+		{
+			return new Vector2(Math.Max(0, Math.Min(scroll.x, max.x)), Math.Max(0, Math.Min(scroll.y, max.y)));
+		}
 	}
 
 	/// GUILayout: 要素を順に並べる (縦に、横グループの中では横に)。fixedWidth/fixedHeight があれば使う
@@ -190,9 +197,12 @@ namespace UnityEngine
 			public float cy;
 			public float maxW;
 			public float maxH;
+			public Rect view;
 		}
 
 		static List<Group> s_groups = new List<Group>();
+		// 前のフレームで測ったスクロールビューの中身の大きさ
+		static Dictionary<Rect, Vector2> s_content = new Dictionary<Rect, Vector2>();
 
 		static Group Top { get { return s_groups[s_groups.Count - 1]; } }
 
@@ -278,11 +288,19 @@ namespace UnityEngine
 		public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options)
 		{
 			Rect r = Layout(new GUIStyle(), null, options);
+			Vector2 size;
+			s_content.TryGetValue(r, out size);
+			scrollPosition = GUI.Clamp(scrollPosition, new Vector2(size.x - r.width, size.y - r.height));
 			GUI.PushClip(r, new Vector2(r.x - scrollPosition.x, r.y - scrollPosition.y));
 			Push(0, 0, r.width, false, true, null);
+			Top.view = r;
 			return scrollPosition;
 		}
-		public static void EndScrollView() { Pop(); }
+		public static void EndScrollView()
+		{
+			Group g = Pop();
+			s_content[g.view] = new Vector2(g.maxW, g.maxH);
+		}
 
 		public static void Label(string text)
 		{

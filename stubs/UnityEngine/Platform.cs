@@ -180,13 +180,14 @@ namespace UnityEngine
 			}
 		}
 		static Dictionary<string, object> Values { get { if (s_values == null) Load(); return s_values; } }
+		static string Key(string key) { return key ?? string.Empty; }
 
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static int GetInt(string key, int defaultValue = 0) { object v; return Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-		public static void SetInt(string key, int value) { Values[key] = value; }
-		public static string GetString(string key, string defaultValue = "") { object v; return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
-		public static void SetString(string key, string value) { Values[key] = value; }
-		public static void DeleteKey(string key) { Values.Remove(key); }
+		public static bool HasKey(string key) { return Values.ContainsKey(Key(key)); }
+		public static int GetInt(string key, int defaultValue = 0) { object v; return Values.TryGetValue(Key(key), out v) && v is int ? (int)v : defaultValue; }
+		public static void SetInt(string key, int value) { Values[Key(key)] = value; }
+		public static string GetString(string key, string defaultValue = "") { object v; return Values.TryGetValue(Key(key), out v) && v is string ? (string)v : defaultValue; }
+		public static void SetString(string key, string value) { Values[Key(key)] = value; }
+		public static void DeleteKey(string key) { Values.Remove(Key(key)); }
 		public static void Save()
 		{
 			if (Host.PrefsFile == null) return;

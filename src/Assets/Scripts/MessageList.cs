@@ -353,6 +353,7 @@ public class MessageList : Scene
 						SaveData.SetPrize( "prize" + data.id, 2 );
 					}
 					list.chgTab( 0 );
+					return false;
 				}
 			}
 			break;

@@ -291,7 +291,7 @@ public class Scene:BaseBehaviour
 			{
 				GameObject _obj = (GameObject)m_Popup[count];
 				PopupBase _base = _obj.GetComponent<PopupBase>();
-				if(count == m_Popup.Count-1 && _base.m_end)
+				if(_base.m_end)
 				{
 					Debug.Log ("kesu ");
 					kesu = count;
