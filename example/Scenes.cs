@@ -264,6 +264,7 @@ public static class Scenes
 		rhythm.m_ModelObject = model;
 		rhythm.m_StateObject = state;
 		rhythm.m_BgObject = bg;
+		Popups(rhythm);
 		Art.Fill(rhythm);
 
 		RhythmState rs = state.AddComponent<RhythmState>();
@@ -283,6 +284,7 @@ public static class Scenes
 		rsel.m_win_title_base = Art.Tex("title_base", 460, 50);
 		rsel.m_tex_button = new Texture[] { Art.Tex("decide_on", 200, 60), Art.Tex("decide", 200, 60) };
 		rsel.m_stateObject = state;
+		Popups(rsel);
 		Art.Fill(rsel);
 
 		RhythmResult rr = result.AddComponent<RhythmResult>();
