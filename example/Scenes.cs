@@ -305,7 +305,7 @@ public static class Scenes
 		cam.transform.position = new Vector3(0, 2, -4);
 		GameObject header = Obj("header");
 		Header(header);
-		GameObject model = Obj("model2d", typeof(LAppModel));
+		GameObject model = Obj("model2d", typeof(LAppModel), typeof(Renderer));
 
 		GameObject grid = Obj("Grid", typeof(Renderer), typeof(SphereCollider), typeof(Grid));
 		grid.tag = "grid";

@@ -152,6 +152,7 @@ namespace UnityEngine
 			RunCoroutines();
 			DestroyDue();
 			Screen.Clear();
+			DrawRenderers();
 			Phase("OnGUI");
 			DrawGUITextures();
 			DestroyDue();
@@ -163,6 +164,26 @@ namespace UnityEngine
 			}
 			Input.EndFrame();
 			Typed = null;
+		}
+
+		// 3D の物: メインカメラに映るレンダラーを、画面の点で
+		static void DrawRenderers()
+		{
+			Camera cam = Camera.main;
+			if (cam == null) return;
+			foreach (Component c in s_components)
+			{
+				Renderer r = c as Renderer;
+				if (r == null || !r.gameObject.activeInHierarchy) continue;
+				Vector3 p = cam.WorldToScreenPoint(r.transform.position);
+				if (p.z <= 0 || p.x < 0 || p.x >= UnityEngine.Screen.width || p.y < 0 || p.y >= UnityEngine.Screen.height) continue;
+				Drawn d = new Drawn();
+				d.kind = "object";
+				d.text = r.gameObject.name;
+				d.texture = r.material.mainTexture ? r.material.mainTexture.name : null;
+				d.rect = new Rect(p.x, UnityEngine.Screen.height - p.y, 0, 0);
+				Screen.Add(d);
+			}
 		}
 
 		// GUITexture は画面の上に pixelInset の位置で出る
