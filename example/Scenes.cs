@@ -329,8 +329,8 @@ public static class Scenes
 	static void Menu()
 	{
 		Camera();
-		Art.Fill(Obj("MenuSceneBase").AddComponent<MenuSceneBase>());
-		Art.Fill(Obj("MenuInfo").AddComponent<MenuInfo>());
+		Art.Fill(Obj("MenuSceneBase").AddComponent<MenuSceneBase>()).m_skin_banner.box.normal.background = Art.Tex("banner", 720, 100);
+		Art.Fill(Obj("MenuInfo").AddComponent<MenuInfo>()).custom.box.normal.background = Art.Tex("menu_bar", 720, 100);
 		GameObject text = Obj("TextMenu");
 		text.AddComponent<GUITexture>().texture = Art.Tex("text_menu", 300, 100);
 		text.guiTexture.pixelInset = new Rect(0, 600, 300, 100);
