@@ -98,19 +98,23 @@ public class RhythmTests
 		Host.Drawn decide = Host.Screen.Find(d => d.text == "決定");
 		game.Tap(decide.rect.x + 100, decide.rect.y + 30).Run(1);
 		Rhythm rhythm = Main;
-		for (int i = 0; i < 1000 && Great == 0; i++)
+		UIButton2 target = null;
+		for (int i = 0; i < 1000 && target == null; i++)
 		{
 			game.Run(1);
-			for (int b = 1; b < rhythm.m_btns.Count; b++)
+			for (int b = 1; b < rhythm.m_btns.Count && target == null; b++)
 			{
-				UIButton2 btn = (UIButton2)rhythm.m_btns[b];
+				UIButton2 btn = (UIButton2)rhythm.m_btns[b], first = (UIButton2)rhythm.m_btns[0];
 				foreach (UIHeart heart in rhythm.m_hearts)
 				{
-					if (heart.X == btn.X && btn.Y - heart.Y > 0 && btn.Y - heart.Y <= 12) { game.Tap(btn.X, btn.Y); break; }
+					// 最初のボタンからは遠く、このボタンには次のフレームで届くハート
+					if (heart.X == btn.X && btn.Y - heart.Y > 0 && btn.Y - heart.Y <= 12 && Vector2.Distance(new Vector2(first.X, first.Y), new Vector2(heart.X, heart.Y + 12)) > 100) target = btn;
 				}
 			}
 		}
+		game.Tap(target.X, target.Y);
 		Assert.Equal(1, Great);
+		Assert.Equal(0, Main.getResultValue().miss);
 	}
 
 	[Fact]
