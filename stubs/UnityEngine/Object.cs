@@ -181,7 +181,6 @@ namespace UnityEngine
 		public int childCount { get { return m_children.Count; } }
 		public Transform GetChild(int index) { return m_children[index]; }
 
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
 	}
 

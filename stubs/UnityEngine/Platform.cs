@@ -8,12 +8,12 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { WindowsPlayer, OSXEditor, WindowsEditor, IPhonePlayer, Android }
+	public enum RuntimePlatform { WindowsPlayer, IPhonePlayer, Android }
 	public enum SystemLanguage { English, Japanese, Unknown }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum KeyCode { None, Escape, Home, Menu, Return, Space }
-	public enum EventType { MouseDown, MouseUp, Repaint, Layout }
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum KeyCode { None, Escape, Home, Menu }
+	public enum EventType { Repaint }
+	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight }
 
 	public struct Touch
 	{
@@ -83,8 +83,6 @@ namespace UnityEngine
 	{
 		public static float time { get { return Host.Time; } }
 		public static float realtimeSinceStartup { get { return Host.Time; } }
-		public static float deltaTime { get { return 1f / 30; } }
-		public static int frameCount { get { return Host.Frame; } }
 	}
 
 	public static class Application
