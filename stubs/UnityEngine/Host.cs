@@ -42,7 +42,6 @@ namespace UnityEngine
 		public static string Typed;
 
 		static List<Component> s_components = new List<Component>();
-		static List<GameObject> s_prefabBuilding = new List<GameObject>();
 		static int s_order;
 		static int s_defer;
 		static List<Component> s_deferred = new List<Component>();
