@@ -81,7 +81,6 @@ namespace UnityEngine
 
 		internal static void Added(Component c)
 		{
-			if (c is Transform) return;
 			c.m_order = ++s_order;
 			s_components.Add(c);
 			if (!c.gameObject.m_inScene || !c.gameObject.activeInHierarchy) return;
@@ -95,7 +94,7 @@ namespace UnityEngine
 			foreach (Component c in go.m_components.ToArray())
 			{
 				if (!c.m_awoken) Awake(c);
-				Send(c, "OnEnable");
+				else Send(c, "OnEnable");
 			}
 			foreach (Transform t in go.transform.m_children.ToArray()) Activated(t.gameObject);
 		}
@@ -154,7 +153,6 @@ namespace UnityEngine
 			DrawRenderers();
 			Phase("OnGUI");
 			DrawGUITextures();
-			DestroyDue();
 			if (s_load != null)
 			{
 				string name = s_load;

@@ -12,11 +12,9 @@ public class GridList
 	private const int GRID_LINE = 4;
 
 	public ArrayList m_objects = new ArrayList();
-	private IList m_entries;
 
 	public void Init(IList _entries)
 	{
-		m_entries = _entries;
 		m_objects.Clear();
 	}
 
