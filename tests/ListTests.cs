@@ -47,6 +47,19 @@ public class ListTests
 	}
 
 	[Fact]
+	public void PictureIsBoughtWithKpAndChosen()
+	{
+		Game game = List("PICTURE", "{\"KP\": 300, \"Cake\": 1, \"Tention\": 100}");
+		game.Tap("150").Run(30).Tap("はい").Run(2);
+		Assert.Equal(150, SaveData.KP);
+		Assert.Equal(1, SaveData.Cake);
+		Assert.Equal(100, SaveData.Tention);
+		game.Tap("変更する").Run(1);
+		Assert.Equal("朝ごはん", SaveData.Picture);
+		Assert.DoesNotContain("button \"150\"", game.Screen);
+	}
+
+	[Fact]
 	public void PresentListChangesDressAndUsesCake()
 	{
 		Game game = List("PRESENT", "{\"Dress8\": 1, \"Cake\": 2, \"Tention\": 100}");

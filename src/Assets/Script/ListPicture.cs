@@ -25,6 +25,7 @@ namespace AssemblyCSharp
         if (Parent.SelectedToolbar == pic.category) {
           ListData data = new ListData();
           data.name = pic.name;
+          data.save_key = "Picture" + pic.name;
           data.price = pic.price;
           data.icon_index = sel;
           Parent.messageList.Add(data);
@@ -46,6 +47,7 @@ namespace AssemblyCSharp
         if (_tab == pic.category) {
           ListData data = new ListData();
           data.name = pic.name;
+          data.save_key = "Picture" + pic.name;
           data.price = pic.price;
           data.icon_index = id + 7 * _tab;
           Parent.messageList.Add(data);

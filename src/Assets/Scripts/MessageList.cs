@@ -100,6 +100,7 @@ public class MessageList : Scene
 	private		float	m_speed = 0.0f;
 	private		float	m_prev = 0.0f;
 	private		 int time=0;
+	private		ListData	m_buy = null;	//購入ダイアログを開いた行
 
 	//＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝
 
@@ -292,6 +293,7 @@ public class MessageList : Scene
 					{
 						if( data.CheckNg() )
 						{
+							m_buy = data;
 							createPopup( 1, new PopupDialogParam( data.GetDialogView(), -9998, 2 ) );
 						}
 						else
@@ -667,6 +669,14 @@ public class MessageList : Scene
 		print( "ss:);" + _id + "::" + _value );
 		if( _value == -9998 && _select == 1 )
 		{
+			if( m_ListType == Common.LIST_TYPE.LIST_TYPE_PICTURE )
+			{
+				SaveData.KP -= m_buy.price;
+				SaveData.SetFlag( m_buy.save_key, 1 );
+				PlayerPrefs.Save();
+				list.chgTab( select_tab );
+				return;
+			}
 			if( SaveData.Cake > 0 )
 			{
 				SaveData.Cake--;
