@@ -104,6 +104,17 @@ public class ListTests
 	}
 
 	[Fact]
+	public void RankingWithTheServerAwayStaysQuiet()
+	{
+		string host = SaveData.HOST;
+		SaveData.HOST = "http://127.0.0.1:9/poke2/php/";
+		Game game = List("RANKING");
+		SaveData.HOST = host;
+		Assert.True(game.Logged("www: error"));
+		Assert.False(game.Logged("exception"));
+	}
+
+	[Fact]
 	public void CustomListShowsHerCustomisation()
 	{
 		Game game = List("CUSTOM", "{\"Dress21\": 1}");

@@ -37,6 +37,8 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && s_up; }
 		public static bool GetKey(KeyCode key) { return s_keys.Contains(key); }
+		/// キーは押したフレームだけ押されている
+		public static bool GetKeyDown(KeyCode key) { return s_keys.Contains(key); }
 		public static int touchCount { get { return s_touch && Application.platform == RuntimePlatform.Android ? 1 : 0; } }
 		public static Touch GetTouch(int index)
 		{

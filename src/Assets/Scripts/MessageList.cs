@@ -140,11 +140,11 @@ public class MessageList : Scene
 	{	
 		if( _tab == 0 )
 		{
-			StartCoroutine( connectJson(SaveData.HOST + "getrankingj.php?&uid=" + encode64( SaveData.UID ) + "&rank_type=1") );
+			StartCoroutine( connectJson(SaveData.HOST + "getrankingj.php?&uid=" + System.Uri.EscapeDataString( encode64( SaveData.UID ) ) + "&rank_type=1") );
 		}
 		else
 		{
-			StartCoroutine( connectJson(SaveData.HOST + "getrankingj.php?&uid=" + encode64( SaveData.UID ) + "&rank_type=0") );
+			StartCoroutine( connectJson(SaveData.HOST + "getrankingj.php?&uid=" + System.Uri.EscapeDataString( encode64( SaveData.UID ) ) + "&rank_type=0") );
 		}
 	}
 	
@@ -160,6 +160,10 @@ public class MessageList : Scene
 		
 		string strFromByte = System.Text.Encoding.UTF8.GetString(www.bytes);
 		IList t_list = (IList)MiniJSON.Json.Deserialize( strFromByte );
+		if( www.error != null || t_list == null )
+		{
+			yield break;
+		}
 		messageList.Clear();
 		int cnt = 0;
 		foreach (IDictionary data_list in t_list)
@@ -493,7 +497,7 @@ public class MessageList : Scene
 					case Common.LIST_TYPE.LIST_TYPE_PRESENT:
 						if( select_tab == 0 )
 						{
-							nowselect = "" + SaveData.Dress;
+							nowselect = ( SaveData.Dress == data.id ) ? data.name : "";
 						}
 						else if( select_tab == 1 )
 						{
@@ -524,7 +528,7 @@ public class MessageList : Scene
 			GUILayout.EndHorizontal();
 			if( !OnGuiListButton( m_ListType, data, count ) )
 			{
-				return; //途中変更......;
+				break; //途中変更......;
 			}
 			count++;
 		}
@@ -582,7 +586,7 @@ public class MessageList : Scene
 
 		//android BACKBUTTON
 		//能　back処理
-		if(Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape))
+		if(Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape))
 		{
 			sound.clip = this.sselect;
 			SaveData.playSe( sound );
