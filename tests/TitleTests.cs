@@ -23,8 +23,7 @@ public class TitleTests
 		Game.StartServer();
 		Game game = new Game("{\"KP\": 50}", "English").Load("title").Run(30);
 		Assert.Contains("textfield \"YourName\"", game.Screen);
-		Assert.Contains("Connecting...", game.Screen);
-		game.Run(130);
+		// 返事が来たらすぐ登録する (5秒待たない)
 		Assert.Equal(36, SaveData.UID.Length);
 		Assert.Equal(0, SaveData.KP);
 		Assert.DoesNotContain("Connecting...", game.Screen);

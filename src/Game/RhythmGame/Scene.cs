@@ -440,7 +440,7 @@ public class Scene:BaseBehaviour
 
 		WWW www = new WWW(url);
 		float startTime = Time.time;
-		while((Time.time - startTime) < 5)
+		while(!www.isDone && (Time.time - startTime) < 5)
 		{
 			_scene.drawConnect() ;
 			yield return www;
