@@ -194,7 +194,7 @@ namespace UnityEngine
 	}
 
 	/// 本当の HTTP GET。作ったときに読み終える (フレームの時間は実時間と関係ないので)
-	public class WWW
+	public class WWW : IDisposable
 	{
 		static HttpClient s_client = new HttpClient() { Timeout = TimeSpan.FromSeconds(10) };
 		byte[] m_bytes = new byte[0];
@@ -211,5 +211,6 @@ namespace UnityEngine
 		public byte[] bytes { get { return m_bytes; } }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(m_bytes); } }
 		public string error { get { return m_error; } }
+		public void Dispose() { }
 	}
 }

@@ -448,6 +448,7 @@ public class Scene:BaseBehaviour
 		
 		m_loading.SetActive(false);
 		string strFromByte= System.Text.Encoding.UTF8.GetString(www.bytes);
+		www.Dispose();
 		Debug.Log ("connect str:"+url);
 
 		IList ret = (IList)MiniJSON.Json.Deserialize(strFromByte);
