@@ -92,7 +92,7 @@ public class BaseBehaviour : MonoBehaviour
         foreach (int t in suuji)
         {
             float x = scoreX * t;
-            GUI.DrawTextureWithTexCoords(new Rect(_x + layout + num * BaseScaleX * comp, _y, num * scale, _tex.height * scale), _tex, new Rect(x, 0, scoreX, 1));
+            GUI.DrawTextureWithTexCoords(new Rect(_x + layout + num * scale * comp, _y, num * scale, _tex.height * scale), _tex, new Rect(x, 0, scoreX, 1));
             comp++;
         }
 
