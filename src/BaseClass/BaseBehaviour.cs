@@ -149,13 +149,14 @@ public class BaseBehaviour : MonoBehaviour
 		AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
 		AndroidJavaObject intent = new AndroidJavaObject("android.content.Intent");
-		intent.Call<AndroidJavaObject>("setAction", "android.intent.action.SEND");
-		intent.Call<AndroidJavaObject>("setType", "text/plain");
+		intent.Call<AndroidJavaObject>("setAction", "android.intent.action.SEND").Dispose();
+		intent.Call<AndroidJavaObject>("setType", "text/plain").Dispose();
 		string name = SaveData.Name;
-		intent.Call<AndroidJavaObject>("putExtra", "android.intent.extra.TEXT", _text+" #ポケカノ");
+		intent.Call<AndroidJavaObject>("putExtra", "android.intent.extra.TEXT", _text+" #ポケカノ").Dispose();
 		ca.Call("startActivity",intent);
 		intent.Dispose();
 		ca.Dispose();
+		up.Dispose();
 	}
 
 }
