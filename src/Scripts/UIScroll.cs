@@ -60,7 +60,7 @@ internal class UIScroll : UI {
 
 		float index_x = scr_x % Screen.width;
 
-		if( scr_speed < 10 ){
+		if( Mathf.Abs( scr_speed ) < 10 ){
 
 			if( index_x > Screen.width - 10|| index_x < 10){
 			}else{
