@@ -265,8 +265,9 @@ public class MainSugoroku : Scene {
             Application.targetFrameRate = 30;
             Refresh();
         }
-        catch (System.Exception)
+        catch (System.Exception e)
         {
+            Debug.Log(e);
         }
 	}
 
@@ -290,6 +291,7 @@ public class MainSugoroku : Scene {
 
 	// Update is called once per frame
     void FixedUpdate () {
+		if (m_GridList != null)
 		foreach (GridList grid in m_GridList) {
 			if(grid != null)
 				grid.FixedUpdate();
