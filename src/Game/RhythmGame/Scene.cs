@@ -174,7 +174,7 @@ public class Scene:BaseBehaviour
 		foreach(int c in temp_array)
 		{
 			float x = ankle*c;
-			GUI.DrawTextureWithTexCoords(new Rect(_x+totalOffset+(offset*BaseScaleX*count),_y,offset*scale,_tex.height*scale),_tex,new Rect(x,0,ankle,1));
+			GUI.DrawTextureWithTexCoords(new Rect(_x+totalOffset+(offset*scale*count),_y,offset*scale,_tex.height*scale),_tex,new Rect(x,0,ankle,1));
 			count++;
 		}
 	}
