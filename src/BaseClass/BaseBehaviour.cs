@@ -92,7 +92,7 @@ public class BaseBehaviour : MonoBehaviour
         foreach (int t in suuji)
         {
             float x = scoreX * t;
-            GUI.DrawTextureWithTexCoords(new Rect(_x + layout + num * BaseScaleX * comp, _y, num * scale, _tex.height * scale), _tex, new Rect(x, 0, scoreX, 1));
+            GUI.DrawTextureWithTexCoords(new Rect(_x + layout + num * scale * comp, _y, num * scale, _tex.height * scale), _tex, new Rect(x, 0, scoreX, 1));
             comp++;
         }
 
@@ -149,13 +149,14 @@ public class BaseBehaviour : MonoBehaviour
 		AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
 		AndroidJavaObject intent = new AndroidJavaObject("android.content.Intent");
-		intent.Call<AndroidJavaObject>("setAction", "android.intent.action.SEND");
-		intent.Call<AndroidJavaObject>("setType", "text/plain");
+		intent.Call<AndroidJavaObject>("setAction", "android.intent.action.SEND").Dispose();
+		intent.Call<AndroidJavaObject>("setType", "text/plain").Dispose();
 		string name = SaveData.Name;
-		intent.Call<AndroidJavaObject>("putExtra", "android.intent.extra.TEXT", _text+" #ポケカノ");
+		intent.Call<AndroidJavaObject>("putExtra", "android.intent.extra.TEXT", _text+" #ポケカノ").Dispose();
 		ca.Call("startActivity",intent);
 		intent.Dispose();
 		ca.Dispose();
+		up.Dispose();
 	}
 
 }

@@ -174,7 +174,7 @@ public class Scene:BaseBehaviour
 		foreach(int c in temp_array)
 		{
 			float x = ankle*c;
-			GUI.DrawTextureWithTexCoords(new Rect(_x+totalOffset+(offset*BaseScaleX*count),_y,offset*scale,_tex.height*scale),_tex,new Rect(x,0,ankle,1));
+			GUI.DrawTextureWithTexCoords(new Rect(_x+totalOffset+(offset*scale*count),_y,offset*scale,_tex.height*scale),_tex,new Rect(x,0,ankle,1));
 			count++;
 		}
 	}
@@ -440,7 +440,7 @@ public class Scene:BaseBehaviour
 
 		WWW www = new WWW(url);
 		float startTime = Time.time;
-		while((Time.time - startTime) < 5)
+		while(!www.isDone && (Time.time - startTime) < 5)
 		{
 			_scene.drawConnect() ;
 			yield return www;
@@ -448,6 +448,7 @@ public class Scene:BaseBehaviour
 		
 		m_loading.SetActive(false);
 		string strFromByte= System.Text.Encoding.UTF8.GetString(www.bytes);
+		www.Dispose();
 		Debug.Log ("connect str:"+url);
 
 		IList ret = (IList)MiniJSON.Json.Deserialize(strFromByte);
