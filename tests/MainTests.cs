@@ -57,7 +57,7 @@ public class MainTests
 		Game game = Main();
 		WaitHeart(game).GetComponent<Heart>().category = 3;
 		game.TapObject("Heart(Clone)").Run(1);
-		Assert.True(SaveData.KP >= 10);
+		Assert.Equal(10, SaveData.KP);
 		Assert.True(GameObject.Find("Shoot").GetComponent<ShootHearts>().CheckSpTime());
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Enemy"));
 		Assert.Contains("[point_10]", game.Screen);

@@ -119,7 +119,7 @@ public class ShootHearts : BaseBehaviour {
 					if ( heart && heart.category == 3 ) {
 						GameObject[] targets = GameObject.FindGameObjectsWithTag("Enemy");
 						foreach ( GameObject target in targets ) {
-							Match(target);
+							if ( target != heart.gameObject ) Match(target);
 						}
 					}
 
