@@ -64,6 +64,18 @@ public class MainTests
 	}
 
 	[Fact]
+	public void FooterWorksWithoutTheSugorokuFrontIcon()
+	{
+		Game game = new Game("{\"Name\": \"たろう\"}");
+		SaveData.LoginBonusFlg = false;
+		game.Load("3dmoe");
+		GameObject.Find("footer").GetComponent<Footer>().m_sugoroku_icon_front = null;
+		game.Run(30).Tap(635, 1095).Run(30);
+		Assert.Contains("[btn_rhythm]", game.Screen);
+		Assert.False(game.Logged("exception"));
+	}
+
+	[Fact]
 	public void HeartsGoAwayByThemselves()
 	{
 		Game game = Main();

@@ -69,8 +69,10 @@ public class Footer : AnimBehaviour{
 			
 			drawTexNumber(Screen.width-(SetViewScale(m_sugoroku_icon_off.width,1))+SetViewScale(120,1),Screen.height+py+SetViewScale(50,1),Common.GetSugorokuPer(),m_NumberTex,BaseScaleX,1,-1);
 		
-			m_per.Update();
-			m_per.Draw();
+			if(m_per!=null){
+				m_per.Update();
+				m_per.Draw();
+			}
 		
 		}
 		
