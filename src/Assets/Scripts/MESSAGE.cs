@@ -125,6 +125,7 @@ public class MessageText : MonoBehaviour
 			
 			tex.LoadImage( loadData( Application.dataPath + "/Textures/hukidashi.png" ) );
 			Graphics.DrawTexture(new Rect(Screen.width/2, Screen.height/2, 120, 25), tex );
+			Object.Destroy( tex );
 		}
 
 		int target_length = m_DrawFrame;
