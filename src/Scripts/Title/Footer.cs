@@ -88,7 +88,7 @@ public class Footer : AnimBehaviour{
 			w=(int)(w*BaseScaleX);
 			
 			float dw=v.x*Screen.width - w / 2 + Screen.width / 2;
-		  	GUI.DrawTextureWithTexCoords(new Rect(0,Screen.height-(228*BaseScaleX),Screen.width+10,130*BaseScaleX), m_Bg, new Rect(m_count/1000.0f,0,m_count/1000f+0.1f,1.0f));
+		  	GUI.DrawTextureWithTexCoords(new Rect(0,Screen.height-(228*BaseScaleX),Screen.width+10,130*BaseScaleX), m_Bg, new Rect(m_count/1000.0f,0,0.1f,1.0f));
 			for (int loop = 0; loop < m_Tex.Length/2; loop++) {
 				
 				int tx = (int)dw + (int)(140 * loop*BaseScaleX)+5;
