@@ -115,7 +115,7 @@ public class LoadTransition : MonoBehaviour {
 	
 	private IEnumerator WaitUntilFinishedProc()
 	{
-		while (true)
+		while (!fadingIn || percentFadeInOrOut < 1)
 		{
 			yield return null;
 		}
