@@ -367,7 +367,7 @@ public class ShootHearts : BaseBehaviour {
 		GUI.Label(new Rect(SetViewScale(50), SetViewScale(10), SetViewScale(180), 100), "" + SaveData.KP);
 
 		if ( kp_count > 0 ) {
-			float scale = 0;
+			float scale = 1;
 			float shv = 0;
 			float shh = 0;
 
