@@ -20,7 +20,7 @@ public class ItemGet : Scene {
 	void OnGUI () {
 		Scale=0;
 
-		Scale=(m_anim_count*m_anim_count)/1000.0f;
+		Scale=((float)m_anim_count*m_anim_count)/1000.0f;
 		if (Scale > 1) {
 			Scale=1;}
 		GUI.skin = m_custom;
