@@ -57,10 +57,22 @@ public class MainTests
 		Game game = Main();
 		WaitHeart(game).GetComponent<Heart>().category = 3;
 		game.TapObject("Heart(Clone)").Run(1);
-		Assert.True(SaveData.KP >= 10);
+		Assert.Equal(10, SaveData.KP);
 		Assert.True(GameObject.Find("Shoot").GetComponent<ShootHearts>().CheckSpTime());
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Enemy"));
 		Assert.Contains("[point_10]", game.Screen);
+	}
+
+	[Fact]
+	public void FooterWorksWithoutTheSugorokuFrontIcon()
+	{
+		Game game = new Game("{\"Name\": \"たろう\"}");
+		SaveData.LoginBonusFlg = false;
+		game.Load("3dmoe");
+		GameObject.Find("footer").GetComponent<Footer>().m_sugoroku_icon_front = null;
+		game.Run(30).Tap(635, 1095).Run(30);
+		Assert.Contains("[btn_rhythm]", game.Screen);
+		Assert.False(game.Logged("exception"));
 	}
 
 	[Fact]

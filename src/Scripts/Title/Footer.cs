@@ -69,8 +69,10 @@ public class Footer : AnimBehaviour{
 			
 			drawTexNumber(Screen.width-(SetViewScale(m_sugoroku_icon_off.width,1))+SetViewScale(120,1),Screen.height+py+SetViewScale(50,1),Common.GetSugorokuPer(),m_NumberTex,BaseScaleX,1,-1);
 		
-			m_per.Update();
-			m_per.Draw();
+			if(m_per!=null){
+				m_per.Update();
+				m_per.Draw();
+			}
 		
 		}
 		
@@ -86,7 +88,7 @@ public class Footer : AnimBehaviour{
 			w=(int)(w*BaseScaleX);
 			
 			float dw=v.x*Screen.width - w / 2 + Screen.width / 2;
-		  	GUI.DrawTextureWithTexCoords(new Rect(0,Screen.height-(228*BaseScaleX),Screen.width+10,130*BaseScaleX), m_Bg, new Rect(m_count/1000.0f,0,m_count/1000f+0.1f,1.0f));
+		  	GUI.DrawTextureWithTexCoords(new Rect(0,Screen.height-(228*BaseScaleX),Screen.width+10,130*BaseScaleX), m_Bg, new Rect(m_count/1000.0f,0,0.1f,1.0f));
 			for (int loop = 0; loop < m_Tex.Length/2; loop++) {
 				
 				int tx = (int)dw + (int)(140 * loop*BaseScaleX)+5;

@@ -119,7 +119,7 @@ public class ShootHearts : BaseBehaviour {
 					if ( heart && heart.category == 3 ) {
 						GameObject[] targets = GameObject.FindGameObjectsWithTag("Enemy");
 						foreach ( GameObject target in targets ) {
-							Match(target);
+							if ( target != heart.gameObject ) Match(target);
 						}
 					}
 
@@ -367,7 +367,7 @@ public class ShootHearts : BaseBehaviour {
 		GUI.Label(new Rect(SetViewScale(50), SetViewScale(10), SetViewScale(180), 100), "" + SaveData.KP);
 
 		if ( kp_count > 0 ) {
-			float scale = 0;
+			float scale = 1;
 			float shv = 0;
 			float shh = 0;
 
