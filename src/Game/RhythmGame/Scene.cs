@@ -452,6 +452,10 @@ public class Scene:BaseBehaviour
 		Debug.Log ("connect str:"+url);
 
 		IList ret = (IList)MiniJSON.Json.Deserialize(strFromByte);
+		if( ret == null )
+		{
+			yield break;
+		}
 
 		_scene.ConnectResult (command,ret);
 
