@@ -36,6 +36,7 @@ public class RhythmState : MonoBehaviour {
 				m_stage_data["time"]="600";
 				m_stage_data["stage_image"]="map_a_00b";
 				m_stage_data["area_select"]="1";
+				m_stage_data["area_level"]="0";
 				
 			}
 			changeState();
