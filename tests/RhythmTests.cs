@@ -139,4 +139,14 @@ public class RhythmTests
 		Assert.Equal(Common.TENTION_MAX - 200, SaveData.Tention);
 		Assert.Equal(2, game.Log.FindAll(l => l.Contains("STATE:1")).Count);
 	}
+
+	[Fact]
+	public void DefaultStartPlaysWithoutStageToTheResult()
+	{
+		Game game = new Game().Load("rhytm");
+		GameObject.Find("RhythmState").GetComponent<RhythmState>().m_StateInit = -1;
+		game.Run(1100);
+		Assert.False(game.Logged("exception"), game.Output);
+		Assert.Contains("button \"Retry\"", game.Screen);
+	}
 }

@@ -151,21 +151,21 @@ class RhythmResult : Scene
 		// クリア情報の更新
 		RhythmState state = m_StateObject.GetComponent<RhythmState>();
 		Hashtable ht = state.GetParam();
-		if(_score_rank >= 2)
+		if(_score_rank >= 2 && ht != null)
 		{
 			SaveData.SetFlag("map_"+(string)ht["image_id"],1);
 			Debug.Log ("SAVE:"+"map_"+(string)ht["image_id"]);
 		}
 
 		// ハイスコアデータ保存
-		if(PlayerPrefs.HasKey("score_"+(string)ht["image_id"]))
+		if(ht != null && PlayerPrefs.HasKey("score_"+(string)ht["image_id"]))
 		{
 			if(PlayerPrefs.GetInt("score_"+(string)ht["image_id"]) <_v.score)
 			{
 				PlayerPrefs.SetInt("score_"+(string)ht["image_id"],_v.score);
 				
 			}
-		}else{
+		}else if(ht != null){
 			PlayerPrefs.SetInt("score_"+(string)ht["image_id"],_v.score);
 		}
 		

@@ -112,7 +112,7 @@ public class RhythmState : MonoBehaviour {
 		// ゲームメイン
 		case 1:
 			gameObject.audio.pitch=1;
-			string _areano=string.Empty;
+			string _areano="1";
 			if(m_stage_data != null)
 			{
 				_areano=(string)m_stage_data["area_select"];
