@@ -149,4 +149,14 @@ public class RhythmTests
 		Assert.False(game.Logged("exception"), game.Output);
 		Assert.Contains("button \"Retry\"", game.Screen);
 	}
+
+	[Fact]
+	public void SimultaneousNotesAllFall()
+	{
+		Game game = Select().Tap("決定");
+		typeof(Rhythm).GetField("m_HeartMap", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+			.SetValue(Main, MiniJSON.Json.Deserialize("[{\"frame\":30,\"line\":0},{\"frame\":30,\"line\":2},{\"frame\":60,\"line\":1}]"));
+		game.Run(200);
+		Assert.Equal(3, Main.m_hearts.Count);
+	}
 }

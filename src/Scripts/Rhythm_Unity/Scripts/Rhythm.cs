@@ -1143,7 +1143,7 @@ m_game_sec = 99999999;
 			}
 		}
 
-		if( m_HeartMap != null )
+		while( m_HeartMap != null )
 		{
 			if( m_HeartMap.Count > m_map_index )
 			{
@@ -1155,12 +1155,14 @@ m_game_sec = 99999999;
 					int dlt_x = (int)(200*BaseScaleX);
 					addHeart( Screen.width/2-dlt_x+line*dlt_x,0 );
 					m_map_index++;
+					continue;	// 同じフレームの次の音符も出す
 		}
 			}
 			else
 			{
 				m_game_sec = 300;	
 			}
+			break;
 		}
 		if( m_tap_on_frame == true )
 		{
