@@ -213,6 +213,14 @@ public class Rhythm : Scene
 			if( temp.IsEnd == true )
 			{
 				m_btns.RemoveAt(i);
+				if( i < m_active_btn )
+				{
+					m_active_btn--;
+				}
+				else if( i == m_active_btn )
+				{
+					m_active_btn = -1;
+				}
 			}
 		}
 	}
