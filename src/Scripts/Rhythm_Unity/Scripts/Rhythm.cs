@@ -153,7 +153,7 @@ public class Rhythm : Scene
 			{
 				m_combo_add_value = 0;
 			}
-			if( m_combo_add_value > 0 )
+			if( m_combo_add_value < 0 )
 			{
 				m_combo_add_value -= (int)((float)m_combo_value/50);
 			}
