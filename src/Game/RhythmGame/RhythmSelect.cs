@@ -284,7 +284,7 @@ class RhythmSelect:Scene
 			refreshList(m_area_scroll.Select());
 		}
 
-		if(!Common.CheckGameTention())GUI.enabled=false;else GUI.enabled=true;
+		GUI.enabled=true;
 
 		float _scroll_y = 500*BaseScaleX;
 		float _scrollview_height = Screen.height - 230*BaseScaleX-_scroll_y;
