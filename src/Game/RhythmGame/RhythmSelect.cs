@@ -36,7 +36,7 @@ class UIRhythmList:UI
 
 		// 選曲のタイトル表示
 		GUI.skin.label.fontSize = (int)(26*BaseScaleX);
-		GUI.Label(new Rect((GetX()+180)*BaseScaleX,GetY()+10*BaseScaleX,m_win_title_base.width*BaseScaleX,m_win_title_base.height*BaseScaleX),Name);
+		GUI.Label(new Rect(GetX()+180*BaseScaleX,GetY()+10*BaseScaleX,m_win_title_base.width*BaseScaleX,m_win_title_base.height*BaseScaleX),Name);
 
 		// HiSCore
 		string score="---";
