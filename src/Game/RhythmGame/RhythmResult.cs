@@ -237,15 +237,19 @@ class RhythmResult : Scene
 		drawCenterTexture(UnityEngine.Screen.width / 2,UnityEngine.Screen.height / 2, m_result_plate,BaseScaleX);
 
 		// スコア登録
-		m_score_icon.Update();
+		if(Event.current.type == EventType.Repaint)m_score_icon.Update();
 		m_score_icon.Draw();
 
 
-		m_score.Update();
-		m_combo.Update();
-		m_good.Update();
-		m_great.Update();
-		m_miss.Update();
+		// 動きは一フレームに一度、描画のイベントで進める
+		if(Event.current.type == EventType.Repaint)
+		{
+			m_score.Update();
+			m_combo.Update();
+			m_good.Update();
+			m_great.Update();
+			m_miss.Update();
+		}
 		
 		// 画像数値情報
 		float x = 250*BaseScaleX;			// スコアのオフセット
@@ -292,7 +296,7 @@ class RhythmResult : Scene
 
 		}
 
-		anim_count++;
+		if(Event.current.type == EventType.Repaint)anim_count++;
 		if(anim_count == 30)
 		{
 			m_score_icon.Show=true;
