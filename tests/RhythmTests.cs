@@ -139,4 +139,24 @@ public class RhythmTests
 		Assert.Equal(Common.TENTION_MAX - 200, SaveData.Tention);
 		Assert.Equal(2, game.Log.FindAll(l => l.Contains("STATE:1")).Count);
 	}
+
+	[Fact]
+	public void DefaultStartPlaysWithoutStageToTheResult()
+	{
+		Game game = new Game().Load("rhytm");
+		GameObject.Find("RhythmState").GetComponent<RhythmState>().m_StateInit = -1;
+		game.Run(1100);
+		Assert.False(game.Logged("exception"), game.Output);
+		Assert.Contains("button \"Retry\"", game.Screen);
+	}
+
+	[Fact]
+	public void SimultaneousNotesAllFall()
+	{
+		Game game = Select().Tap("決定");
+		typeof(Rhythm).GetField("m_HeartMap", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+			.SetValue(Main, MiniJSON.Json.Deserialize("[{\"frame\":30,\"line\":0},{\"frame\":30,\"line\":2},{\"frame\":60,\"line\":1}]"));
+		game.Run(200);
+		Assert.Equal(3, Main.m_hearts.Count);
+	}
 }

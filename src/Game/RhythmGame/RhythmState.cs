@@ -36,6 +36,7 @@ public class RhythmState : MonoBehaviour {
 				m_stage_data["time"]="600";
 				m_stage_data["stage_image"]="map_a_00b";
 				m_stage_data["area_select"]="1";
+				m_stage_data["area_level"]="0";
 				
 			}
 			changeState();
@@ -111,7 +112,7 @@ public class RhythmState : MonoBehaviour {
 		// ゲームメイン
 		case 1:
 			gameObject.audio.pitch=1;
-			string _areano=string.Empty;
+			string _areano="1";
 			if(m_stage_data != null)
 			{
 				_areano=(string)m_stage_data["area_select"];

@@ -153,7 +153,7 @@ public class Rhythm : Scene
 			{
 				m_combo_add_value = 0;
 			}
-			if( m_combo_add_value > 0 )
+			if( m_combo_add_value < 0 )
 			{
 				m_combo_add_value -= (int)((float)m_combo_value/50);
 			}
@@ -213,6 +213,14 @@ public class Rhythm : Scene
 			if( temp.IsEnd == true )
 			{
 				m_btns.RemoveAt(i);
+				if( i < m_active_btn )
+				{
+					m_active_btn--;
+				}
+				else if( i == m_active_btn )
+				{
+					m_active_btn = -1;
+				}
 			}
 		}
 	}
@@ -1143,7 +1151,7 @@ m_game_sec = 99999999;
 			}
 		}
 
-		if( m_HeartMap != null )
+		while( m_HeartMap != null )
 		{
 			if( m_HeartMap.Count > m_map_index )
 			{
@@ -1155,12 +1163,14 @@ m_game_sec = 99999999;
 					int dlt_x = (int)(200*BaseScaleX);
 					addHeart( Screen.width/2-dlt_x+line*dlt_x,0 );
 					m_map_index++;
+					continue;	// 同じフレームの次の音符も出す
 		}
 			}
 			else
 			{
 				m_game_sec = 300;	
 			}
+			break;
 		}
 		if( m_tap_on_frame == true )
 		{
