@@ -40,8 +40,8 @@ public class RuleTests
 	[Fact]
 	public void PresentLinkNamesItsItem()
 	{
-		Assert.Equal(8, Common.GetPesentItem("pokekano://present?item=8"));
-		Assert.Equal(-1, Common.GetPesentItem("pokekano://present"));
+		Assert.Equal(8, Common.GetPresentItem("pokekano://present?item=8"));
+		Assert.Equal(-1, Common.GetPresentItem("pokekano://present"));
 	}
 
 	[Theory]

@@ -256,7 +256,7 @@ public static class Common
 	}
 
 	/// プレゼントリンク (…?item=8) のアイテムID。なければ-1
-	public static int GetPesentItem(string _uri)
+	public static int GetPresentItem(string _uri)
 	{
 		Match m = Regex.Match(_uri, "item=([0-9]+)");
 		if (m.Success)

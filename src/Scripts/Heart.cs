@@ -60,13 +60,13 @@ public class Heart : MonoBehaviour {
 				}
 				break;
 		}
-		int _tenstionType = Common.GetTentionType();
-		if( _tenstionType == 2 ){
+		int _tentionType = Common.GetTentionType();
+		if( _tentionType == 2 ){
 			// 出やすい
 			if( Random.Range(0,100) == 0 ){
 				category = 3;
 			}
-		}else if( _tenstionType == 3 ){
+		}else if( _tentionType == 3 ){
 			// チョット出る
 			if( Random.Range(0,20) == 0 ){
 				category = 3;
@@ -154,11 +154,11 @@ public class Heart : MonoBehaviour {
 			                                  , 0.05f + Random.Range(0.01f,0.09f) ) ;
 			byte b = (byte)count;
 
-			byte ib = (byte)((b*3)%255);
+			byte ir = (byte)((b*3)%255);
 			byte ig = (byte)((b*15+88)%255);
-			byte ir = (byte)((b*7+166)%255);
+			byte ib = (byte)((b*7+166)%255);
 
-			renderer.material.SetColor("_Color", new Color32(ib,ig,ir,255));
+			renderer.material.SetColor("_Color", new Color32(ir,ig,ib,255));
 			break;
 		}
 		count ++;

@@ -62,8 +62,8 @@ public class HeartSpawning : MonoBehaviour {
         point.transform.position = ran;
         point.transform.rotation = r;
         
-        GameObject Effect = (GameObject)Instantiate(heart,point.transform.position,point.transform.rotation);
-        Effect.SetActive (true);
+        GameObject newHeart = (GameObject)Instantiate(heart,point.transform.position,point.transform.rotation);
+        newHeart.SetActive (true);
       }
       ShootHearts sh = m_shoot;
       level = sh.level_point / 500;

@@ -61,16 +61,16 @@ namespace AssemblyCSharp
       int id = 0;
       Parent.messageList.Clear();
       Parent.list_open_num = 0;
-      bool loke = false;
-      uint tt = 0;
+      bool locked = false;
+      uint prevType = 0;
       foreach(Common.Award awa in Common.Awards) {
         if (_tab == awa.category) {
           ListData data = new ListData();
           // typeの変わり目を考慮
-          if (tt != awa.type) {
-            loke = false;
+          if (prevType != awa.type) {
+            locked = false;
           }
-          if (loke) {
+          if (locked) {
             data.name = "?????";
           } else if (checkAward(awa)) {
             // 解放済み
@@ -84,9 +84,9 @@ namespace AssemblyCSharp
             data.name = awa.conf;
             data.price = 0;
             data.icon_index = 0;
-            loke = true;
+            locked = true;
           }
-          tt = awa.type;
+          prevType = awa.type;
           data.id = awa.id;
           Parent.messageList.Add(data);
           id ++;

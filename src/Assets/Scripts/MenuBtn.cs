@@ -92,10 +92,10 @@ public class MenuBtn : BaseBehaviour
 						if( f )
 						{
 							f.m_IconOff = false;
-							GameObject[] objs = GameObject.FindGameObjectsWithTag("Enemy");
-							foreach(GameObject _obj02 in objs )
+							GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
+							foreach(GameObject _enemy in enemies )
 							{
-								Object.Destroy(_obj02);
+								Object.Destroy(_enemy);
 							}
 
 						}

@@ -8,7 +8,7 @@ using AssemblyCSharp;
 /// </summary>
 public class MessageList : Scene
 {
-	private const int MOB_SIZE = 100;
+	private const int FOOTER_SIZE = 100;
 	public	 string longString = string.Empty;
 	public Vector2 scrollPosition;
 	public	 int list_all_num = 0;
@@ -225,8 +225,8 @@ public class MessageList : Scene
 		longString = string.Empty;
 
 		//サウンドのセットアップ
-		GameObject audio = GameObject.Find("Main Camera");
-		audio.audio.volume = SaveData.BGM;
+		GameObject mainCamera = GameObject.Find("Main Camera");
+		mainCamera.audio.volume = SaveData.BGM;
 		sound = this.GetComponent<AudioSource>();
 
 		for( int i = 0; i < ranking_name.Length; i++ )
@@ -549,16 +549,16 @@ public class MessageList : Scene
 			custom2.box.font = arial;
 			custom2.box.fontSize = FontSize( 28f );
 			custom2.box.padding.top = SetViewScale( 35 );
-			GUI.Box (new Rect(0,Screen.height - SetViewScaleY(200), Screen.width, SetViewScaleY(MOB_SIZE)), "" + list_open_num+"/"+list_all_num);
+			GUI.Box (new Rect(0,Screen.height - SetViewScaleY(200), Screen.width, SetViewScaleY(FOOTER_SIZE)), "" + list_open_num+"/"+list_all_num);
 
 			custom2.box.normal.background = footer as Texture2D;
 			custom2.box.font = font;
 			
-			GUI.Box (new Rect(0,Screen.height - SetViewScale(MOB_SIZE), Screen.width, SetViewScale(MOB_SIZE)), "");
+			GUI.Box (new Rect(0,Screen.height - SetViewScale(FOOTER_SIZE), Screen.width, SetViewScale(FOOTER_SIZE)), "");
 		}
 		else
 		{
-			GUI.Box (new Rect(0,Screen.height - SetViewScale(MOB_SIZE), Screen.width, SetViewScale(MOB_SIZE)), "");
+			GUI.Box (new Rect(0,Screen.height - SetViewScale(FOOTER_SIZE), Screen.width, SetViewScale(FOOTER_SIZE)), "");
 		}
 		
 	}

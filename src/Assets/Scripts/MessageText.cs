@@ -80,7 +80,7 @@ public class MessageText : MonoBehaviour
 			m_isVoice = false;
 			break;
 		}
-		setMesssage( mes );
+		setMessage( mes );
 	}
 
 	//切り替わるたびにフェードインを繰り返す
@@ -151,7 +151,7 @@ public class MessageText : MonoBehaviour
 	/// メッセージ設定
 	/// </summary>
 	/// <param name="_mes">_mes は param.</param>
-	private	void setMesssage( string _mes )
+	private	void setMessage( string _mes )
 	{
 		m_BaseString = _mes;
 		m_DrawFrame = 0;

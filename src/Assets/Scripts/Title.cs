@@ -96,7 +96,7 @@ public class Title : Scene {
 		    			param = uri.Call<string>("toString");
 					m_present_flg = true;
 					if ( param.Length > 0) {
-						int id = Common.GetPesentItem (param);
+						int id = Common.GetPresentItem (param);
 						switch (id) {
 						case 0:
 							createPopup(2, new PopupItemGetParam (Common.GetItemName("cake",1), Common.GetItemInfo("cake",1), "cake", "1", 0));

@@ -176,7 +176,7 @@ class RhythmSelect:Scene
 			if(count == _index)
 			{
 				// 曲目リスト描画
-				int m_datacount=0;
+				int datacount=0;
 				bool _available=true;
 
 				string _label_path = "Game/map/"+ area["image_name"] +"_name";
@@ -208,10 +208,10 @@ class RhythmSelect:Scene
 						rlist.m_tex_btn = m_tex_button;
 						rlist.m_icon_name = image_id;
 						rlist.SetCoins(m_item_icons);
-						rlist.SetAnim(5,10 + m_datacount*10);
+						rlist.SetAnim(5,10 + datacount*10);
 						// 座標
 						rlist.X = Screen.width/2-320*BaseScaleX;
-						rlist.Y = (m_datacount)*150*BaseScaleX + 490*BaseScaleX;
+						rlist.Y = (datacount)*150*BaseScaleX + 490*BaseScaleX;
 
 						// 登録
 						m_list.Insert(0,rlist);
@@ -221,7 +221,7 @@ class RhythmSelect:Scene
 						{
 							_available=true;	
 						}
-						m_datacount++;
+						datacount++;
 					}
 				}
 			}

@@ -149,7 +149,7 @@ public class Scene:BaseBehaviour
 		ArrayList temp_array = new ArrayList();
 		
 		int offset = (int)(_tex.width/10);
-		float ankle=1.0f/10;
+		float uv_width=1.0f/10;
 		int temp = _num;
 		while (true) {
 			
@@ -173,8 +173,8 @@ public class Scene:BaseBehaviour
 		
 		foreach(int c in temp_array)
 		{
-			float x = ankle*c;
-			GUI.DrawTextureWithTexCoords(new Rect(_x+totalOffset+(offset*scale*count),_y,offset*scale,_tex.height*scale),_tex,new Rect(x,0,ankle,1));
+			float x = uv_width*c;
+			GUI.DrawTextureWithTexCoords(new Rect(_x+totalOffset+(offset*scale*count),_y,offset*scale,_tex.height*scale),_tex,new Rect(x,0,uv_width,1));
 			count++;
 		}
 	}
@@ -184,7 +184,7 @@ public class Scene:BaseBehaviour
 		ArrayList temp_array = new ArrayList();
 		
 		int offset = (int)(_tex.width/11);
-		float ankle=1.0f/11;
+		float uv_width=1.0f/11;
 		int temp = _num;
 		while (true) {
 			
@@ -208,8 +208,8 @@ public class Scene:BaseBehaviour
 		
 		foreach(int c in temp_array)
 		{
-			float x = ankle*c;
-			GUI.DrawTextureWithTexCoords(new Rect(_x+totalOffset+(40*count*scale),_y,offset*scale,_tex.height*scale),_tex,new Rect(x,0,ankle,1));
+			float x = uv_width*c;
+			GUI.DrawTextureWithTexCoords(new Rect(_x+totalOffset+(40*count*scale),_y,offset*scale,_tex.height*scale),_tex,new Rect(x,0,uv_width,1));
 			count++;
 		}
 	}

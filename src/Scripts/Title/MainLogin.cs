@@ -67,13 +67,13 @@ public class MainLogin : Scene {
 	// Use this for initialization
 	void Start () {
 
-		bool cnt = true;
+		bool all_received = true;
 		for (int i=0; i<16; i++) {
 			if(!SaveData.GetLogin(i)){
-				cnt = false;
+				all_received = false;
 			}
 		}
-		if(cnt){
+		if(all_received){
 			string item_type;
 			int item_value;
 			

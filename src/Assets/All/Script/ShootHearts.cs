@@ -30,7 +30,7 @@ public class ShootHearts : BaseBehaviour {
 
 	// キープログレス関連
 	public int kp_count = 0;
-	int kp_value = 0;
+	int kp_category = 0;
 	public Texture kp_base;
 	public Texture[] point_tex;
 
@@ -162,7 +162,7 @@ public class ShootHearts : BaseBehaviour {
 
 	void FixedUpdate() {
 
-		int z = Common.GetTentionType();
+		int tention_type = Common.GetTentionType();
 
 		int gensyou = 1;
 		if ( level_point > 1000 ) {
@@ -181,7 +181,7 @@ public class ShootHearts : BaseBehaviour {
 			gensyou = 1;
 		}
 
-		gensyou *= 4 - z;
+		gensyou *= 4 - tention_type;
 		level_point -= gensyou;
 
 		if (special_time > 0) {
@@ -242,16 +242,16 @@ public class ShootHearts : BaseBehaviour {
 			}
 		}
 
-		int get_kp = heart.category;
+		int category = heart.category;
 
 		int value = 1;
-		if ( get_kp == 1 ) {
+		if ( category == 1 ) {
 			value = 2;
 		}
-		if ( get_kp == 2 ) {
+		if ( category == 2 ) {
 			value = 5;
 		}
-		if ( get_kp == 3 ) {
+		if ( category == 3 ) {
 			value = 10;
 
 			special_time = SP_TIME_MAX;
@@ -260,7 +260,7 @@ public class ShootHearts : BaseBehaviour {
 
 		if ( value > 0 )
 		{
-			setBonus(value,get_kp);
+			setBonus(value,category);
 		}
 	}
 
@@ -275,7 +275,7 @@ public class ShootHearts : BaseBehaviour {
 		}
 
 		kp_count = 120;
-		kp_value = _cat;
+		kp_category = _cat;
 
 	}
 
@@ -380,7 +380,7 @@ public class ShootHearts : BaseBehaviour {
 				shv = UnityEngine.Random.Range(-2,2);
 			}
 
-			drawCenterTexture(shh + SetViewScale(250), shv + SetViewScale(60), point_tex[kp_value], BaseScaleX * scale * 0.08f);
+			drawCenterTexture(shh + SetViewScale(250), shv + SetViewScale(60), point_tex[kp_category], BaseScaleX * scale * 0.08f);
 
 			kp_count -- ;
 		}

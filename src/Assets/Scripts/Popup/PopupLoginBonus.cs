@@ -19,13 +19,13 @@ public class PopupLoginBonus : PopupBase
     public int m_select_index;
     private struct LoginBonusItem
     {
-        public string icon_idx;
+        public string icon_type;
         public int value;
         public bool cover;
 
         public void setValue(string _icon_type, int _value, bool _cover)
         {
-            icon_idx = _icon_type;
+            icon_type = _icon_type;
             value = _value;
             cover = _cover;
         }
@@ -106,15 +106,15 @@ public class PopupLoginBonus : PopupBase
             }
             else
             {
-                m_Icon[i].Init(m_icon_tex[GetIconFromType(tmp.icon_idx)]);
+                m_Icon[i].Init(m_icon_tex[GetIconFromType(tmp.icon_type)]);
 
                 m_IconGet[i] = new UILabel();
                 m_IconGet[i].Init(m_get_tex);
                 m_IconGet[i].Show = true;
             }
 
-            m_Icon[i].X = x + SetViewScale((i % 4) * m_icon_tex[GetIconFromType(tmp.icon_idx)].width + 5);
-            m_Icon[i].Y = y + SetViewScale((i / 4) * m_icon_tex[GetIconFromType(tmp.icon_idx)].height + 5);
+            m_Icon[i].X = x + SetViewScale((i % 4) * m_icon_tex[GetIconFromType(tmp.icon_type)].width + 5);
+            m_Icon[i].Y = y + SetViewScale((i / 4) * m_icon_tex[GetIconFromType(tmp.icon_type)].height + 5);
 
             if (m_IconGet[i] != null)
             {

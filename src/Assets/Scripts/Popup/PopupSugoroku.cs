@@ -11,7 +11,7 @@ public class PopupSugorokuParam : PopupParam
     public int ReleaseValue { get; set; }
 
     public PopupSugorokuParam(
-        int _id = 0,
+        int _award = 0,
         string _title = "",
         string _howto = "",
         string item_type = "",
@@ -28,7 +28,7 @@ public class PopupSugorokuParam : PopupParam
         this.ReleaseType = release_type;
         this.ReleaseValue = release_value;
 
-        this.Award = _id;
+        this.Award = _award;
     }
 
     public override PopupParam getValue()
@@ -105,7 +105,7 @@ public class PopupSugoroku : PopupBase
         m_anim_count = 0;
 
         //ボイス総再生状況の計算
-        int tmp = 0, all = 0;
+        int played = 0, all = 0;
         
         //A
         int i = 0;
@@ -118,7 +118,7 @@ public class PopupSugoroku : PopupBase
                 continue;
             }
             if (SaveData.GetMessageA(i))
-                tmp++;
+                played++;
             i++;
         }
         all += i;
@@ -134,7 +134,7 @@ public class PopupSugoroku : PopupBase
                 continue;
             }
             if (SaveData.GetMessageB(i))
-                tmp++;
+                played++;
             i++;
         }
         all+= i;
@@ -150,15 +150,15 @@ public class PopupSugoroku : PopupBase
                 continue;
             }
             if (SaveData.GetMessageC(i))
-                tmp++;
+                played++;
             i++;
         }
         all += i;
 
         //割合計算
-        m_VoicePer = (tmp * 100) / all;
+        m_VoicePer = (played * 100) / all;
 
-        Debug.Log("Voice:" + m_VoicePer + ":" + tmp + " all:" + all);
+        Debug.Log("Voice:" + m_VoicePer + ":" + played + " all:" + all);
     }
 
     public bool checkRelease(string _type,int _value)
@@ -362,11 +362,11 @@ public class PopupSugoroku : PopupBase
 
                 SaveData.SetAwardList(m_award_id);
                 
-                GameObject Parent = GameObject.Find("Main Camera");
-                if (Parent)
+                GameObject mainCamera = GameObject.Find("Main Camera");
+                if (mainCamera)
                 {
                     //キャラクター取得後変更
-                    MainSugoroku main = Parent.GetComponent<MainSugoroku>();
+                    MainSugoroku main = mainCamera.GetComponent<MainSugoroku>();
                     if (main)
                     {
                         main.CharacterSet();

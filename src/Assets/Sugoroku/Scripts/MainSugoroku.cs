@@ -56,8 +56,8 @@ public class MainSugoroku : Scene {
 	IDictionary GetRelease(int _id) {
         IList obj = (IList)Json.Deserialize(release_json.ToString());
         foreach (IDictionary data in obj) {
-            int tal = (int)(long)data ["id"];
-            if(tal == _id) {
+            int id = (int)(long)data ["id"];
+            if(id == _id) {
                 IList list = (IList)data ["data"];
                 foreach(IDictionary t in list) {
                     return t;
@@ -78,8 +78,8 @@ public class MainSugoroku : Scene {
         }
         IList obj = (IList)Json.Deserialize(release_json.ToString());
         foreach (IDictionary data in obj) {
-            int tal = (int)(long)data ["id"];
-            if(tal == _id) {
+            int id = (int)(long)data ["id"];
+            if(id == _id) {
                 IList list = (IList)data ["data"];
                 foreach(IDictionary t in list) {
                     int value = (int)(long)t["release_value"];
@@ -127,11 +127,11 @@ public class MainSugoroku : Scene {
     // AwardIdのオブジェクトを返す
 	GameObject getAwardObject (int _id){
 		GameObject retGameObject = null;
-		foreach (GridList  m_list in m_GridList) {
-			foreach (GameObject obj in m_list.m_objects) {
-				Grid m_grid = obj.GetComponent<Grid> ();
-                if ( m_grid.m_AwardId == _id) {
-                    Debug.Log ( m_grid.m_AwardId + "");
+		foreach (GridList  list in m_GridList) {
+			foreach (GameObject obj in list.m_objects) {
+				Grid grid = obj.GetComponent<Grid> ();
+                if ( grid.m_AwardId == _id) {
+                    Debug.Log ( grid.m_AwardId + "");
 						return obj;
 				}
 			}

@@ -294,30 +294,30 @@ public class MainMessage : BaseBehaviour {
 		text = message;
 
 		int idx = 0;
-		string age106 = string.Empty;
+		string voicePath = string.Empty;
 
 		switch(cat) {
 		case 0:
 			idx = UnityEngine.Random.Range(0, 9);	// 猫ちゃん音声をランダム再生
-			age106 = "voice_new/voice_c_0" + idx;
+			voicePath = "voice_new/voice_c_0" + idx;
 			break;
 		case 1:
 			idx = UnityEngine.Random.Range(0, 9);	// 猫ちゃん音声をランダム再生
-			age106 = "voice_new/voice_b_0" + idx;
+			voicePath = "voice_new/voice_b_0" + idx;
 			break;
 		case 2:
 			idx = UnityEngine.Random.Range(0, 7);	// 猫ちゃん音声をランダム再生
-			age106 = "voice_new/voice_a_0" + idx;
+			voicePath = "voice_new/voice_a_0" + idx;
 			break;
 		case 3:
-			age106 = "voice_new/game_niji_start";
+			voicePath = "voice_new/game_niji_start";
 			break;
 		default:
 			break;
 		}
 
 		AudioClip clip = null;
-		clip = Resources.Load(age106) as AudioClip;
+		clip = Resources.Load(voicePath) as AudioClip;
 		voiceSound = GameObject.Find("voice1").GetComponent<AudioSource>();
 		if (clip != null) {
 			voiceSound.clip = clip;
