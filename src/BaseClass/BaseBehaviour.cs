@@ -75,7 +75,7 @@ public class BaseBehaviour : MonoBehaviour
     public void drawTexNumber(float _x , float _y , int _num , Texture _tex , float scale = 1, int _layout = 0 , int _keta = -1) {
         // スコア計算
         ArrayList suuji = new ArrayList();
-        int num = (int)_tex.width / 10;
+        int num = _tex.width / 10;
         float scoreX = 0.1f;
         int div = _num;
 

@@ -99,7 +99,7 @@ internal class UIHeart : UI {
 
 	public override void AnimOut() {
 	
-		float _ease = ( (float)EndAnimCount *0.1f );
+		float _ease = ( EndAnimCount *0.1f );
 
 		float _y = 10 * _ease - 4.9f*_ease*_ease*_ease;
 

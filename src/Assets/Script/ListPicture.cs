@@ -34,7 +34,7 @@ namespace AssemblyCSharp
       }
       for (int i = 0; i < 21; i++) {
         string[] c = {"m", "e", "n"};
-        string re = "List/pic_0" + (int)(i%7) + "_" + c[(int)(i/7)];
+        string re = "List/pic_0" + (i%7) + "_" + c[i/7];
         Parent.icon_tex[i] = (Texture)Resources.Load(re);
       }
     }

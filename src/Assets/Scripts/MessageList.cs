@@ -240,12 +240,12 @@ public class MessageList : Scene
 		
 		setStartList( m_ListType );
 
-		custom2.label.fixedHeight = (float)SetViewScale(146);
-		custom2.label.fixedWidth = (float)SetViewScale(720);
+		custom2.label.fixedHeight = SetViewScale(146);
+		custom2.label.fixedWidth = SetViewScale(720);
 		GameObject bg = GameObject.Find("bg");
 		if( bg != null )
 		{
-			bg.renderer.material.mainTexture = this.lbg as Texture;
+			bg.renderer.material.mainTexture = this.lbg;
 		}
 		
 		custom.box.margin.left = (Screen.width-SetViewScale(640))/2;
@@ -286,8 +286,8 @@ public class MessageList : Scene
 			if( custom_buy )
 			{
 				GUI.skin = custom_buy;
-				GUI.skin.button.fixedHeight = (float)SetViewScale(70);
-				GUI.skin.button.fixedWidth = (float)SetViewScale(200);
+				GUI.skin.button.fixedHeight = SetViewScale(70);
+				GUI.skin.button.fixedWidth = SetViewScale(200);
 				GUI.skin.button.fontSize = FontSize( 32f );
 
 				if( !SaveData.GetFlag( data.save_key ) )
@@ -387,10 +387,10 @@ public class MessageList : Scene
 		if( custom_tab )
 		{
 			GUI.skin = custom_tab;
-			GUI.skin.toggle.fixedWidth = (float)(Screen.width/3 - 10);
-			GUI.skin.button.fixedWidth = (float)(Screen.width/3 - 10);
+			GUI.skin.toggle.fixedWidth = Screen.width/3 - 10;
+			GUI.skin.button.fixedWidth = Screen.width/3 - 10;
 			GUI.skin.button.fontSize = FontSize( 28f );
-			GUI.skin.button.fixedHeight = (float)SetViewScale( 60 );
+			GUI.skin.button.fixedHeight = SetViewScale( 60 );
 
 		}
 		GUILayout.BeginHorizontal();
@@ -430,11 +430,11 @@ public class MessageList : Scene
 					{
 						GUI.skin = custom_off;
 						GUI.skin.button.normal.background = icon_tex[data.icon_index] as Texture2D;
-						GUI.skin.box.fixedWidth = (float)box_width;
-						GUI.skin.box.fixedHeight = (float)SetViewScale(  150 );
+						GUI.skin.box.fixedWidth = box_width;
+						GUI.skin.box.fixedHeight = SetViewScale(  150 );
 						GUI.skin.box.padding.top = SetViewScale( 150 );
-						GUI.skin.label.fixedWidth = (float)SetViewScale(540);
-						GUI.skin.label.fixedHeight = (float)SetViewScale(150);
+						GUI.skin.label.fixedWidth = SetViewScale(540);
+						GUI.skin.label.fixedHeight = SetViewScale(150);
 						GUILayout.BeginHorizontal("box");
 					}
 				}
@@ -458,30 +458,30 @@ public class MessageList : Scene
 						GUI.skin.box.normal.background = NormalBox;
 					}
 
-					GUI.skin.box.fixedWidth = (float)box_width;
-					GUI.skin.box.fixedHeight = (float)SetViewScale(  150 );
+					GUI.skin.box.fixedWidth = box_width;
+					GUI.skin.box.fixedHeight = SetViewScale(  150 );
 					GUILayout.BeginHorizontal("box");
 
 					if( data.Disable() )
 					{
-						GUI.skin.button.normal.background = PreJyunbi as Texture2D;
+						GUI.skin.button.normal.background = PreJyunbi;
 					}
 					else
 					{
 						GUI.skin.button.normal.background = icon_tex[data.icon_index] as Texture2D;
 					}
-					GUI.skin.button.fixedHeight = (float)SetViewScale(  150 );
-					GUI.skin.button.fixedWidth = (float)SetViewScale( 150 );
+					GUI.skin.button.fixedHeight = SetViewScale(  150 );
+					GUI.skin.button.fixedWidth = SetViewScale( 150 );
 					
 					if(GUILayout.Button( "" ))
 					{	
 					}	
 						
 					if( m_ListType == Common.LIST_TYPE.LIST_TYPE_PICTURE || m_ListType == Common.LIST_TYPE.LIST_TYPE_PRESENT || m_ListType == Common.LIST_TYPE.LIST_TYPE_AWARD)
-						custom.label.fixedWidth = (float)SetViewScale(450);
+						custom.label.fixedWidth = SetViewScale(450);
 
-					GUI.skin.label.fixedWidth = (float)SetViewScale(450);
-					GUI.skin.label.fixedHeight = (float)SetViewScale(150);
+					GUI.skin.label.fixedWidth = SetViewScale(450);
+					GUI.skin.label.fixedHeight = SetViewScale(150);
 					GUILayout.Label( data.name );
 
 					string nowselect = string.Empty;
@@ -543,7 +543,7 @@ public class MessageList : Scene
 
 		if( m_ListType == Common.LIST_TYPE.LIST_TYPE_VOICE || m_ListType == Common.LIST_TYPE.LIST_TYPE_PRIZE || m_ListType == Common.LIST_TYPE.LIST_TYPE_AWARD)
 		{
-			custom2.box.normal.background = score as Texture2D;
+			custom2.box.normal.background = score;
 			Font font = custom2.box.font;
 
 			custom2.box.font = arial;
@@ -551,7 +551,7 @@ public class MessageList : Scene
 			custom2.box.padding.top = SetViewScale( 35 );
 			GUI.Box (new Rect(0,Screen.height - SetViewScaleY(200), Screen.width, SetViewScaleY(FOOTER_SIZE)), "" + list_open_num+"/"+list_all_num);
 
-			custom2.box.normal.background = footer as Texture2D;
+			custom2.box.normal.background = footer;
 			custom2.box.font = font;
 			
 			GUI.Box (new Rect(0,Screen.height - SetViewScale(FOOTER_SIZE), Screen.width, SetViewScale(FOOTER_SIZE)), "");

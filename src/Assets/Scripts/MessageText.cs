@@ -129,7 +129,7 @@ public class MessageText : MonoBehaviour
 		}
 
 		int target_length = m_DrawFrame;
-		float alpha = (float)m_DrawFrame * 0.1f;
+		float alpha = m_DrawFrame * 0.1f;
 		Color tmp = new Color( 1.0f, 1.0f, 1.0f, alpha );
 		
 		GUI.color = tmp;

@@ -127,12 +127,12 @@ class RhythmResult : Scene
 		int _total = _v.great + _v.good + _v.miss;// This is the total
 		if(_total==0)_total=1;
 
-		float _rate = _v.great*100f / (float)_total; // Great rate
+		float _rate = _v.great*100f / _total; // Great rate
 
 		if(_rate >= 60)_score_rank =2;//good
 		if(_rate >= 90)_score_rank=3;//great
 
-		float _miss_rate = _v.miss*100f / (float)_total;//Miss rate
+		float _miss_rate = _v.miss*100f / _total;//Miss rate
 		if(_miss_rate >= 20)_score_rank = 0;//miss
 
 		// ResultScore

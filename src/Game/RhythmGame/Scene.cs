@@ -148,7 +148,7 @@ public class Scene:BaseBehaviour
 	{
 		ArrayList temp_array = new ArrayList();
 		
-		int offset = (int)(_tex.width/10);
+		int offset = _tex.width/10;
 		float uv_width=1.0f/10;
 		int temp = _num;
 		while (true) {
@@ -183,7 +183,7 @@ public class Scene:BaseBehaviour
 	{
 		ArrayList temp_array = new ArrayList();
 		
-		int offset = (int)(_tex.width/11);
+		int offset = _tex.width/11;
 		float uv_width=1.0f/11;
 		int temp = _num;
 		while (true) {

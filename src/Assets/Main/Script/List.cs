@@ -52,6 +52,6 @@ public class List
   }
 
   public int SetViewScale(int _size, float _add = 1) {
-    return (int)((float)_size * BaseScaleX * _add);
+    return (int)(_size * BaseScaleX * _add);
   }
 }

@@ -76,7 +76,7 @@ public class PopupDialog : PopupBase {
         }
         windowRect.y = (Screen.height / 2) - SetViewScale(230) + anim_count * anim_count * anim_count;
 
-        float alpha = 1.0f - ((float)anim_count / 20.0f);
+        float alpha = 1.0f - (anim_count / 20.0f);
         GUI.color = new Color(1f,1f,1f,alpha);
         GUI.skin.window.fontSize = FontSize(28f);
 
@@ -103,7 +103,7 @@ public class PopupDialog : PopupBase {
         if (m_sel == 1)
             btn_ofs = 60;
 
-        if (GUI.Button(new Rect((float)SetViewScale(20), (float)SetViewScale(190 + btn_ofs), (float)SetViewScale(560), (float)SetViewScale(120)), strBtnYes))
+        if (GUI.Button(new Rect(SetViewScale(20), SetViewScale(190 + btn_ofs), SetViewScale(560), SetViewScale(120)), strBtnYes))
         {
             endflag = true;
 
@@ -113,7 +113,7 @@ public class PopupDialog : PopupBase {
 
         if (m_sel >= 2)
         {
-            if (GUI.Button(new Rect((float)SetViewScale(20), (float)SetViewScale(330), (float)SetViewScale(560), (float)SetViewScale(120)), strBtnNo))
+            if (GUI.Button(new Rect(SetViewScale(20), SetViewScale(330), SetViewScale(560), SetViewScale(120)), strBtnNo))
             {
                 sc.selectDialog(m_title, 0, m_value);
 

@@ -47,7 +47,7 @@ public class PopupLoginBonus : PopupBase
             bool cover = SaveData.GetLogin(i);
 
             IDictionary dic = Common.GetLoginBonus(i);
-            string value = (string)("" + dic["item_value"]);
+            string value = "" + dic["item_value"];
 
             tmp.setValue((string)dic["item_type"], int.Parse(value), cover);
 

@@ -263,12 +263,12 @@ public class PopupSugoroku : PopupBase
 
         if (SaveData.GetAwardList(m_award_id))
         {
-            if (GUI.Button(new Rect((float)SetViewScale(100), (float)SetViewScale(510), (float)SetViewScale(200), (float)SetViewScale(60)), strBtnTitleChange))
+            if (GUI.Button(new Rect(SetViewScale(100), SetViewScale(510), SetViewScale(200), SetViewScale(60)), strBtnTitleChange))
             {
                 m_select = 1;
             }
 
-            if (GUI.Button(new Rect((float)SetViewScale(360), (float)SetViewScale(510), (float)SetViewScale(200), (float)SetViewScale(60)), strBtnCancel))
+            if (GUI.Button(new Rect(SetViewScale(360), SetViewScale(510), SetViewScale(200), SetViewScale(60)), strBtnCancel))
             {
                 m_select = 2;
             }
@@ -278,14 +278,14 @@ public class PopupSugoroku : PopupBase
             //解放条件をチェックして、メッセージ設定
             if (checkRelease(m_release_type, m_release_value))
             {
-                if (GUI.Button(new Rect((float)SetViewScale(50), (float)SetViewScale(510), (float)SetViewScale(580), (float)SetViewScale(60)), strBtnRelease))
+                if (GUI.Button(new Rect(SetViewScale(50), SetViewScale(510), SetViewScale(580), SetViewScale(60)), strBtnRelease))
                 {
                     m_select = 1;
                 }
             }
             else
             {
-                if (GUI.Button(new Rect((float)SetViewScale(50), (float)SetViewScale(510), (float)SetViewScale(580), (float)SetViewScale(60)), strBtnLock))
+                if (GUI.Button(new Rect(SetViewScale(50), SetViewScale(510), SetViewScale(580), SetViewScale(60)), strBtnLock))
                 {
                     m_select = 2;
                 }
@@ -294,7 +294,7 @@ public class PopupSugoroku : PopupBase
 
         GUI.skin = m_sns;
 
-        if (GUI.Button(new Rect((float)SetViewScale(0), (float)SetViewScale(10), (float)SetViewScale(100), (float)SetViewScale(100)), ""))
+        if (GUI.Button(new Rect(SetViewScale(0), SetViewScale(10), SetViewScale(100), SetViewScale(100)), ""))
         {
             if (Common.GetLanguage().Equals("Japanese"))
             {

@@ -196,7 +196,7 @@ public class MainSugoroku : Scene {
 				foreach (IDictionary d in (IList)data [t]) {
 					
 					
-					GameObject tmp = (GameObject) (GameObject) Instantiate(m_Grid, new Vector3(0.1f, 0.8f), new Quaternion(0,1,0,0));
+					GameObject tmp = (GameObject) Instantiate(m_Grid, new Vector3(0.1f, 0.8f), new Quaternion(0,1,0,0));
 	                tmp.SetActive(true);
 
 					int awardId = (int)(long)d["award_id"];

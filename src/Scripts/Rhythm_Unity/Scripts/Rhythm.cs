@@ -929,7 +929,7 @@ m_game_sec = 99999999;
 			return;
 		}
 		Debug.Log("ga"+m_Mode+":"+m_game_sec );
-		m_Mode = (MODE)m_Mode+1;
+		m_Mode = m_Mode+1;
 		if( m_Mode == MODE.READY || m_Mode == MODE.END )
 		{
 			if( m_Mode == MODE.READY )
@@ -988,7 +988,7 @@ m_game_sec = 99999999;
 		{
 			GUI.skin = m_BaseSkin;
 		}
-		OnGUIGame( (m_bonus_time > 0) ? true : false );
+		OnGUIGame( m_bonus_time > 0 );
 
 		if( m_bonus_time == 0 )
 		{

@@ -136,7 +136,7 @@ public class MainMessage : BaseBehaviour {
 	{
 		frame = 0;							// フレーム数の初期化
 		string data = getTextData(_cat, _id);	// テキストデータの取得
-		message = data.Replace("[NAME]", SaveData.Name).ToString();	// プレイヤー設定文字入れ替え
+		message = data.Replace("[NAME]", SaveData.Name);	// プレイヤー設定文字入れ替え
 		cat = _cat;
 		reset = true;
 	}
@@ -216,10 +216,10 @@ public class MainMessage : BaseBehaviour {
 			custom.box.normal.textColor = new Color(1f, 1f, 1f, 1f);
 			if (frame < 20 || frame > endframe - 10) {
 				if(frame < 20) {
-					color.a = (float)(frame-10) * 0.1f;
+					color.a = (frame-10) * 0.1f;
 				}
 				if(frame > endframe - 10) {
-					color.a = (float)(endframe - frame) * 0.1f;
+					color.a = (endframe - frame) * 0.1f;
 				}
 				GUI.color = color;
 			}
