@@ -133,7 +133,7 @@ public class BaseBehaviour : MonoBehaviour
 	/// </summary>
 	public void SetViewScale()
 	{
-		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity , new Vector3(Screen.width/720f , Screen.height/1280f , 1));
+		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity , new Vector3(BaseScaleX , BaseScaleY , 1));
 	}
 
 	/// <summary>

@@ -60,7 +60,7 @@ internal class UIHeartBonus : UIHeart {
 		}
 		if (Scale < 2) {
 						GUI.color = new Color (0, 0.9f, 0.9f, _alphaScore);
-				} else if (Scale < 4) {
+				} else if (Scale < MAX_SCALE) {
 						GUI.color = new Color (1.0f, 0.5f, 0.0f, _alphaScore);
 				} else {
 						GUI.color = new Color (1.0f, 0.0f, 0.5f, _alphaScore);

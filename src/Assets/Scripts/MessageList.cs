@@ -684,7 +684,7 @@ public class MessageList : Scene
 			if( SaveData.Cake > 0 )
 			{
 				SaveData.Cake--;
-				SaveData.Tention = 1000;
+				SaveData.Tention = Common.TENTION_MAX;
 				AudioSource voiceSound = GameObject.Find("voice1").GetComponent<AudioSource>();
 				voiceSound.clip = kounyu;
 				SaveData.playVoice( voiceSound );

@@ -314,7 +314,7 @@ class RhythmSelect:Scene
 					{
 						if(SaveData.Tention > 0)
 						{
-							SaveData.Tention-=100;
+							SaveData.Tention-=Common.GAME_TENTION;
 							if(SaveData.Tention<0)
 							{
 								SaveData.Tention=0;

@@ -545,7 +545,7 @@ m_game_sec = 99999999;
 
 		if( SaveData.Tention > 0 )
 		{
-			SaveData.Tention -= 100;
+			SaveData.Tention -= Common.GAME_TENTION;
 			if( SaveData.Tention < 0)
 			{
 				SaveData.Tention = 0;
@@ -851,7 +851,7 @@ m_game_sec = 99999999;
 	void drawGauge()
 	{
 		drawCenterTexture( Screen.width/2, Screen.height - SetViewScale(180), m_gauge_tex ,BaseScaleX);
-		float ofs = m_combo_view_value/10000f;
+		float ofs = m_combo_view_value/COMBO_MAX;
 		drawCenterTexture( Screen.width/2 - (260)*BaseScaleX+(520)*ofs*BaseScaleX, Screen.height - SetViewScale(180), m_gauge_icon[m_gauge_icon_index] ,BaseScaleX);
 	}
 
