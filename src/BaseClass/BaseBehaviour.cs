@@ -151,7 +151,6 @@ public class BaseBehaviour : MonoBehaviour
 		AndroidJavaObject intent = new AndroidJavaObject("android.content.Intent");
 		intent.Call<AndroidJavaObject>("setAction", "android.intent.action.SEND").Dispose();
 		intent.Call<AndroidJavaObject>("setType", "text/plain").Dispose();
-		string name = SaveData.Name;
 		intent.Call<AndroidJavaObject>("putExtra", "android.intent.extra.TEXT", _text+" #ポケカノ").Dispose();
 		ca.Call("startActivity",intent);
 		intent.Dispose();

@@ -35,8 +35,7 @@ internal class UIViewEffect : UI {
 		}
 		float _alpha = 1.0f;
 		if( Scale < 1.2 ){
-			float _a = 1.2f - Scale;
-			_alpha = _a * 10.0f;
+			_alpha = (1.2f - Scale) * 10.0f;
 
 		}else{
 			_alpha = 2.0f - Scale;

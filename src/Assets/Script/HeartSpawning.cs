@@ -65,8 +65,7 @@ public class HeartSpawning : MonoBehaviour {
         GameObject newHeart = (GameObject)Instantiate(heart,point.transform.position,point.transform.rotation);
         newHeart.SetActive (true);
       }
-      ShootHearts sh = m_shoot;
-      level = sh.level_point / 500;
+      level = m_shoot.level_point / 500;
       if (level > 2) {
         level = 2;
       }

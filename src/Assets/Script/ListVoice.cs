@@ -45,9 +45,7 @@ namespace AssemblyCSharp
                         continue;
 
                     ListData ld = new ListData ();
-                    string s_new = s.Replace ("[NAME]", SaveData.Name);
-                    
-                    ld.name = s_new;
+                    ld.name = s.Replace ("[NAME]", SaveData.Name);
                     if (SaveData.GetMessageA (i)) {
                         ld.un_use = false;
                         ld.icon_index = 0;
@@ -71,9 +69,7 @@ namespace AssemblyCSharp
                         continue;
                     
                     ListData ld = new ListData ();
-                    string s_new = s.Replace ("[NAME]", SaveData.Name);
-                    
-                    ld.name = s_new;
+                    ld.name = s.Replace ("[NAME]", SaveData.Name);
                     if (SaveData.GetMessageB (i)) {
                         ld.un_use = false;
                         ld.icon_index = 1;
@@ -97,9 +93,7 @@ namespace AssemblyCSharp
                         continue;
                     
                     ListData ld = new ListData ();
-                    string s_new = s.Replace ("[NAME]", SaveData.Name);
-                    
-                    ld.name = s_new;
+                    ld.name = s.Replace ("[NAME]", SaveData.Name);
                     if (SaveData.GetMessageC (i)) {
                         ld.un_use = false;
                         ld.icon_index = 2;

@@ -128,8 +128,7 @@ public class MessageList : Scene
 	private string encode64( string _str )
 	{
 		byte[] byteArray = System.Text.Encoding.UTF8.GetBytes( _str );     
-		string enc = System.Convert.ToBase64String( byteArray );
-		return enc;
+		return System.Convert.ToBase64String( byteArray );
 	}
 	
 	/// <summary>
@@ -293,7 +292,7 @@ public class MessageList : Scene
 				if( !SaveData.GetFlag( data.save_key ) )
 				{
 					string price = data.GetPriceView();
-					if( MyButton( count, "" + price ) )
+					if( MyButton( count, price ) )
 					{
 						if( data.CheckNg() )
 						{

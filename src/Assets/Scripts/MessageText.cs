@@ -97,7 +97,6 @@ public class MessageText : MonoBehaviour
 		{
 			target_length /= m_Speed;
 		}
-		int length = _base.Length;
 		string str = string.Empty;
 		if(target_length < _base.Length) 
 		{
@@ -130,9 +129,7 @@ public class MessageText : MonoBehaviour
 
 		int target_length = m_DrawFrame;
 		float alpha = m_DrawFrame * 0.1f;
-		Color tmp = new Color( 1.0f, 1.0f, 1.0f, alpha );
-		
-		GUI.color = tmp;
+		GUI.color = new Color( 1.0f, 1.0f, 1.0f, alpha );
 
 		if( m_Speed != 0 )
 		{
@@ -167,12 +164,6 @@ public class MessageText : MonoBehaviour
 	{
 		if( !m_isEnd )
 		{
-			int lenwork = m_DrawFrame;
-			if( m_Speed != 0 )
-			{
-				lenwork /= m_Speed;
-			}
-			
 			m_DrawFrame++;
 		}
 	}

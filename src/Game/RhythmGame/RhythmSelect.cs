@@ -255,7 +255,7 @@ class RhythmSelect:Scene
 	public void OnGUI()
 	{
 		// Popup
-		popupGUI ();;
+		popupGUI ();
 
 		// スキン情報
 		if(m_skin)

@@ -104,7 +104,6 @@ public class Scene:BaseBehaviour
 		
 		int n_keta=0;
 		int t_work=num;
-		ArrayList temp_array = new ArrayList();
 		
 		while (true) {
 			
@@ -376,7 +375,7 @@ public class Scene:BaseBehaviour
 				{
 					m_tap_on_frame = true;
 					m_tap_pos.x = Input.GetTouch(0).position.x;
-					m_tap_pos.y = Screen.height-Input.GetTouch(0).position.y;;
+					m_tap_pos.y = Screen.height-Input.GetTouch(0).position.y;
 					m_tap_on = true;
 				}
 				if(Input.GetTouch(0).phase == TouchPhase.Ended)
@@ -389,7 +388,7 @@ public class Scene:BaseBehaviour
 				if(Input.GetTouch(0).phase == TouchPhase.Moved)
 				{
 					m_tap_pos.x = Input.GetTouch(0).position.x;
-					m_tap_pos.y = Screen.height-Input.GetTouch(0).position.y;;
+					m_tap_pos.y = Screen.height-Input.GetTouch(0).position.y;
 				}
 			}
 		}else{

@@ -230,14 +230,6 @@ public class ShootHearts : BaseBehaviour {
 			MainMessage message = targetMessage.GetComponent<MainMessage>();
 			
 			if ( message ) {
-				int message_id = 78;
-				if ( heart.category == 2 ) {
-					message_id = 8;
-				}
-				else if ( heart.category == 1 ) {
-					message_id = 59;
-				}
-				
 				message.Initialize(heart.category, Random.Range(0,20));
 			}
 		}

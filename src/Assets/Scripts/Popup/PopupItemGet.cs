@@ -89,9 +89,7 @@ public class PopupItemGet : PopupBase {
         float w = WIN_W * Scale;
         float h = WIN_H * Scale;
 
-        float alpha = 1.0f;
-
-        alpha = (10000 - (m_anim_count * m_anim_count)) / 10000.0f;
+        float alpha = (10000 - (m_anim_count * m_anim_count)) / 10000.0f;
         
         GUI.color = new Color(1f, 1f, 1f, alpha);
 
@@ -118,7 +116,6 @@ public class PopupItemGet : PopupBase {
         GUI.skin = m_custom;
         SetViewScale();
 
-        Scale = 0f;
         Scale = m_anim_count * m_anim_count / 100.0f;
         if (Scale >1.0f)
         {

@@ -311,7 +311,6 @@ public class PopupSugoroku : PopupBase
     {
         GUI.skin = m_custom;
 
-        Scale = 0f;
         Scale = m_anim_count*m_anim_count / 100.0f;
         if (Scale > 1.0f)
         {

@@ -126,7 +126,6 @@ public class MainSugoroku : Scene {
 
     // AwardIdのオブジェクトを返す
 	GameObject getAwardObject (int _id){
-		GameObject retGameObject = null;
 		foreach (GridList  list in m_GridList) {
 			foreach (GameObject obj in list.m_objects) {
 				Grid grid = obj.GetComponent<Grid> ();
@@ -136,7 +135,7 @@ public class MainSugoroku : Scene {
 				}
 			}
 		}
-		return retGameObject;
+		return null;
 	}
     // 操作用GUI
     public void OnGUI () {
@@ -275,9 +274,7 @@ public class MainSugoroku : Scene {
 	public void CharacterSet(){
 
         int award_id = SaveData.Award;
-        GameObject obj = getAwardObject ( award_id );
-
-        matchObject = obj;
+        matchObject = getAwardObject ( award_id );
 
 	    Vector3 vector = matchObject.transform.position;
 
@@ -343,8 +340,7 @@ public class MainSugoroku : Scene {
 	// クリック時
 	private void updateHitObject(Vector2 _pos) {
 
-		Vector2 tap_pos = _pos;
-		Ray ray = Camera.main.ScreenPointToRay(tap_pos);
+		Ray ray = Camera.main.ScreenPointToRay(_pos);
             
 		if (Physics.Raycast(ray, out hit, 200, 1 << 4))
 		{

@@ -307,8 +307,6 @@ public class Rhythm : Scene
 
 			Debug.Log("★:"+m_map_select);
 
-			AudioSource audio = rs.GetComponent<AudioSource>();
-
 			TextAsset mapFile = Resources.Load("Json_jp/rhythm00" + (string)param["area_select"]) as TextAsset;
 			IList jsonMaps = (IList) Json.Deserialize(mapFile.ToString());
 foreach( IDictionary json in jsonMaps )
@@ -506,8 +504,6 @@ m_game_sec = 99999999;
 	{
 		Result result = new Result( m_results[index],_x,_y);
 		m_result.Add(result);
-
-		RhythmCamera rc = m_CameraObject.GetComponent<RhythmCamera>();
 	}
 
 	// Use this for initialization
@@ -623,7 +619,6 @@ m_game_sec = 99999999;
 	{
 		if( _combo > 0 )
 		{
-			float punch = 1+m_combo_count*m_combo_count/12.0f;
 			if( m_combo_count > 0 )
 			{
 				m_combo_count--;
@@ -791,8 +786,7 @@ m_game_sec = 99999999;
 				m_prev_x = (int)(m_prev_x + (target_x-m_prev_x)*0.05f);
 			}
 
-			int yy = (Screen.height/2-SetViewScale(30));
-			yy = 0;
+			int yy = 0;
 
 			drawTexture(-SetViewScale(90)-m_prev_x+ofs,yy,m_GameOver[0],BaseScaleX);
 			drawTexture(Screen.width/2+m_prev_x-ofs,yy,m_GameOver[1],BaseScaleX);
@@ -907,9 +901,7 @@ m_game_sec = 99999999;
 			}
 			break;
 		case MODE.GAME:
-			GameObject rs = m_StateObject;
-			AudioSource audio = rs.audio;
-			if( audio.isPlaying == true )
+			if( m_StateObject.audio.isPlaying == true )
 			{
 				if( m_game_sec > 0 )
 				{

@@ -38,8 +38,7 @@ public class RhythmCamera : MonoBehaviour
 	
 	void FixedUpdate ()
 	{
-		float acc = UnityEngine.Input.acceleration.y;
-		float acc2 = acc * 10000f / 10000f;
+		float acc2 = UnityEngine.Input.acceleration.y;
 		if( acc2 < 0.05f && acc2 > -0.05f )
 		{
 			acc2 = 0.0f;

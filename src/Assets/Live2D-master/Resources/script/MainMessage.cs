@@ -316,8 +316,7 @@ public class MainMessage : BaseBehaviour {
 			break;
 		}
 
-		AudioClip clip = null;
-		clip = Resources.Load(voicePath) as AudioClip;
+		AudioClip clip = Resources.Load(voicePath) as AudioClip;
 		voiceSound = GameObject.Find("voice1").GetComponent<AudioSource>();
 		if (clip != null) {
 			voiceSound.clip = clip;
